@@ -1,0 +1,48 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+
+public class ParticleLine : MonoBehaviour
+{
+    public Vector3 startPosition;
+    public Vector3 endPosition;
+    public float startLifetime;
+    public float lifetime;
+    ParticleSystem pSystem;
+    public List<ParticleCollisionEvent> collisionEvents;
+
+    public void Start()
+    {
+        lifetime = 0;
+        pSystem = GetComponent<ParticleSystem>();
+        collisionEvents = new List<ParticleCollisionEvent>();
+    }
+
+    private void LateUpdate()
+    {
+        // Adds the fixed step every rendered frame, so speed follows frame rate: at 60 fps with a
+        // 0.02 step, 1.2 s of lifetime pass per real second.
+        lifetime += Time.fixedDeltaTime;
+        // startLifetime must be above zero; the particle reaches endPosition at startLifetime and
+        // is destroyed after twice that.
+        float lerp = lifetime / startLifetime;
+        Vector3 pos = GetLinePosition(lerp);
+        transform.position = pos;
+        if (lifetime > 2 * startLifetime)
+        {
+            Destroy(gameObject);
+        }
+    }
+
+    void OnParticleCollision(GameObject other)
+    {
+        int numCollisionEvents = pSystem.GetCollisionEvents(other, collisionEvents);
+        // Any particle collision removes the whole object.
+        Destroy(gameObject);
+    }
+
+    Vector3 GetLinePosition(float lerp)
+    {
+        return Vector3.Lerp(startPosition, endPosition, lerp);
+    }
+}

@@ -1,0 +1,27 @@
+using UnityEngine;
+
+public class TriggerExitPlayerGameObjectDisable : MonoBehaviour
+{
+    private PlayerController player;
+    public GameObject target;
+
+    // Use this for initialization
+    void Start()
+    {
+        player = FindObjectOfType<PlayerController>();
+    }
+    private void OnTriggerExit(Collider other)
+    {
+        if (other.GetComponent<Collider>().CompareTag("Player"))
+        {
+            // Runs when the player leaves the trigger, so the target hides only after the player
+            // walks out.
+            EnableGameObject();
+        }
+    }
+
+    void EnableGameObject()
+    {
+        target.SetActive(false);
+    }
+}
