@@ -50,16 +50,14 @@ public class CameraManager : MonoBehaviour
             crosshair.enabled = false;
 
             yield return new WaitForSeconds(2.0f);
+
+            cameras[i].SetActive(false);
+            playerCam.enabled = true;
+
+            player.GetComponent<PlayerController>().enabled = true;
+            player.GetComponent<Animator>().enabled = true;
+
+            crosshair.enabled = true;
         }
-
-        // Runs even when cameras[i] is empty, so its slot must still hold a camera to restore
-        // control.
-        cameras[i].SetActive(false);
-        playerCam.enabled = true;
-
-        player.GetComponent<PlayerController>().enabled = true;
-        player.GetComponent<Animator>().enabled = true;
-
-        crosshair.enabled = true;
     }
 }

@@ -46,6 +46,7 @@ public class Checkpoint : MonoBehaviour
         {
             levelManager.currentCheckpoint = gameObject;
             SaveStats();
+            DisplayText();
         }
     }
 

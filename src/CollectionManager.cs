@@ -65,7 +65,7 @@ public class CollectionManager : MonoBehaviour
 
     public void RemoveCanister(GameObject go)
     {
-
+        Destroy(go);
     }
 
 

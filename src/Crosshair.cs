@@ -30,8 +30,8 @@ public class Crosshair : MonoBehaviour {
 
     void OnGUI()
     {
-       // Draws unless both pause flags are true.
-       if(OnPause.isPaused==false || OnPause.isPausedController == false){
+       // Draws only while neither pause flag is set.
+       if(OnPause.isPaused==false && OnPause.isPausedController == false){
         GUI.DrawTexture(position, currTexture);
        }
     }
@@ -43,12 +43,11 @@ public class Crosshair : MonoBehaviour {
             case FireGun.CrosshairState.NormalRay:
                 currTexture = crosshairDefault;
                 break;
-              // Box and wall aims share the black texture; this switch never picks crosshairRed.
               case FireGun.CrosshairState.RayOnBox:
                 currTexture = crosshairBlack;
                 break;
             case FireGun.CrosshairState.RayOnWall:
-                currTexture = crosshairBlack;
+                currTexture = crosshairRed;
                 break;
         }
     }

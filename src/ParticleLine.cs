@@ -20,9 +20,7 @@ public class ParticleLine : MonoBehaviour
 
     private void LateUpdate()
     {
-        // Adds the fixed step every rendered frame, so speed follows frame rate: at 60 fps with a
-        // 0.02 step, 1.2 s of lifetime pass per real second.
-        lifetime += Time.fixedDeltaTime;
+        lifetime += Time.deltaTime;
         // startLifetime must be above zero; the particle reaches endPosition at startLifetime and
         // is destroyed after twice that.
         float lerp = lifetime / startLifetime;

@@ -42,6 +42,7 @@ public class SpikeBehaviour : MonoBehaviour
         initialPos = transform.position;
         rend = GetComponent<Renderer>();
         rb = GetComponent<Rigidbody>();
+        rend.material.color = Color.red;
 
         // Maps gravityID to a pull direction; 0 and any unknown value leave the spike unpulled.
         switch(gravityID)
@@ -55,9 +56,6 @@ public class SpikeBehaviour : MonoBehaviour
             case 6: _myCurrentGravity = Vector3.back; break;
             default: _myCurrentGravity = Vector3.zero; rend.material.color = Color.blue; break;
         }
-        
-        // This overwrites the blue set by the default case, so every spike ends up red.
-        rend.material.color = Color.red;
        
        GameObject pObj = GameObject.FindGameObjectWithTag("Player");
 

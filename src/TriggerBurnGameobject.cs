@@ -20,6 +20,7 @@ public class TriggerBurnGameobject : MonoBehaviour
     {
         if (other.GetComponent<Collider>().CompareTag("Player"))
         {
+            _rend.material.shader = dissolveShader;
         }
     }
 
