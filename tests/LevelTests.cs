@@ -28,10 +28,11 @@ public class LevelTests
     }
 
     [Fact]
-    public void CameraPullsInFrontOfAWall()
+    public void CameraPullsInFrontOfAPoleBesideTheView()
     {
         var l = new Level01();
-        Level01.Box("Wall", new Vector3(0, 1, -3), new Vector3(4, 4, 0.5f), false);
+        // Beside the line of sight: only the lines to the near plane's corners meet it.
+        Level01.Box("Pole", new Vector3(0.3f, 1, -3), new Vector3(0.4f, 4, 0.5f), false);
         Run(0.5f);
         Assert.InRange(l.rig.mainCamera.transform.position.z, -2.75f, -0.5f);
     }
