@@ -111,14 +111,14 @@ namespace UnityEngine
         internal static void Step()
         {
             var all = Colliders();
-            foreach (var box in all.Where(c => !c.isTrigger).ToList())
+            foreach (var body in Engine.objects.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<Rigidbody>()).Where(b => !(b is null)).ToList())
             {
-                var body = box.GetComponent<Rigidbody>();
-                if (body is null || !ReferenceEquals(box, box.GetComponent<Collider>()))
+                body.transform.position += body.velocity * Time.fixedDeltaTime;
+                var box = body.GetComponent<Collider>();
+                if (box is null || box.isTrigger)
                 {
                     continue;
                 }
-                body.transform.position += body.velocity * Time.fixedDeltaTime;
                 foreach (var wall in all.Where(c => !c.isTrigger && c.GetComponent<Rigidbody>() is null))
                 {
                     PushOut(body, box, wall);
