@@ -53,9 +53,9 @@ public class SpikePlatform : MonoBehaviour
     {
         if (_rotating)
         {
-            // Rotation continues 2 degrees per physics step until the normalised Euler angles line
-            // up with the stored target direction.
-            float angle = Vector3.Dot(Vector3.Normalize(transform.eulerAngles), _startDir);
+            // Rotation continues 2 degrees per physics step until the platform's up lines up with
+            // the up of the target pose endDir.
+            float angle = Vector3.Dot(transform.up, Quaternion.Euler(endDir) * Vector3.up);
 
             if (angle < 0.999f)
             {

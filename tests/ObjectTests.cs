@@ -157,23 +157,32 @@ public class ObjectTests
     }
 
     [Fact]
-    public void PlatformTurnsOverAfterThePlayerStepsOff()
+    public void PlatformTurnsHalfRoundEachTimeThePlayerStepsOff()
     {
-        var l = new Level01();
-        var platform = Pad(l).AddComponent<SpikePlatform>();
-        platform.rotateX = true;
-        var material = platform.GetComponent<Renderer>().material;
-        Input.SetAxis("Vertical", 1);
-        Engine.Frame();
-        Assert.Equal(Color.green, material.color);
-        bool red = false;
-        for (int i = 0; i < 60; i++, Engine.Frame())
+        SpikePlatform platform = null;
+        foreach (bool aboutX in new[] { true, false })
         {
-            red |= material.color.Equals(Color.red);
+            var l = new Level01();
+            platform = Pad(l).AddComponent<SpikePlatform>();
+            (platform.rotateX, platform.rotateZ) = (aboutX, !aboutX);
+            var material = platform.GetComponent<Renderer>().material;
+            Engine.Frame();
+            Assert.Equal(Color.green, material.color);
+            // Off the front, then back over it and off the back: 90 steps of 2 degrees each time.
+            foreach (var (way, seconds, up) in new[] { (1, 2.5f, Vector3.down), (-1, 5f, Vector3.up) })
+            {
+                Input.SetAxis("Vertical", way);
+                int red = 0;
+                for (int i = 0; i < seconds / Engine.frameTime; i++, Engine.Frame())
+                {
+                    red += material.color.Equals(Color.red) ? 1 : 0;
+                }
+                Assert.InRange(red * Engine.frameTime, 1.7f, 1.9f);
+                Assert.Equal(Color.green, material.color);
+                Assert.Equal(up, platform.transform.up);
+            }
         }
-        Assert.True(red);
-        Assert.Equal(Color.green, material.color);
-        Assert.Equal(Vector3.down, platform.transform.up);
+        platform.transform.rotation = Quaternion.Euler(0, 0, 90);
         platform.ResetRotation();
         Assert.Equal(Vector3.up, platform.transform.up);
         platform.SetNewRotation();

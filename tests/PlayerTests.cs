@@ -14,9 +14,20 @@ public class PlayerTests
         Input.SetAxis("Vertical", 1);
         Run(1);
         Assert.Equal(new Vector3(-5, 1, 0), l.player.transform.position);
+        // Pitched down by a right-drag, the view still moves the player at full speed.
+        Input.SetAxis("Vertical", 0);
+        Input.Press("mouse 1");
+        Input.SetAxis("Mouse Y", -6);
+        Engine.Frame();
+        Input.Release("mouse 1");
+        Run(1);
+        Assert.Equal(30, l.cameraController.myMouseY);
+        Input.SetAxis("Vertical", 1);
+        Run(1);
+        Assert.Equal(new Vector3(-10, 1, 0), l.player.transform.position);
         l.playerController.enabled = false;
         Run(1);
-        Assert.Equal(new Vector3(-5, 1, 0), l.player.transform.position);
+        Assert.Equal(new Vector3(-10, 1, 0), l.player.transform.position);
     }
 
     [Fact]
