@@ -172,7 +172,7 @@ public class CameraController : MonoBehaviour {
 	{
 		var isOccluded = false;
 
-		var nearestDistance = CheckCameraPoints(thisPlayer.position, transform.position);
+		var nearestDistance = CheckCameraPoints(thisPlayer.position, transform.parent.TransformPoint(myDesiredPosition));
 
 		if (nearestDistance != -1)
 		{
@@ -190,8 +190,8 @@ public class CameraController : MonoBehaviour {
 			else
 			{
 				// On the final pass, jump straight to the hit distance less one step instead of
-				// stepping.
-				thisDistance = nearestDistance - thisOcclusionDistanceStep;	
+				// stepping, no nearer than the 0.5 above.
+				thisDistance = Mathf.Max(nearestDistance - thisOcclusionDistanceStep, 0.5f);
 			}
 		}
 		myDesiredDistance = thisDistance;

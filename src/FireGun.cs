@@ -105,7 +105,7 @@ public class FireGun : MonoBehaviour {
 
     /// <summary>
     /// Called once per existing hole, so with two holes both are replaced by new ones at the same
-    /// hit point.
+    /// hit point; called with null, it only places a new hole.
     /// </summary>
     IEnumerator BlackHoleMove(GameObject obj, AudioSource holeSound, RaycastHit hit)
     {
@@ -227,14 +227,18 @@ public class FireGun : MonoBehaviour {
                                     allowedHoles = 2;
                                 }
 
-                                // Holes move only once the count reaches the limit; with no
-                                // BlackHole in the scene this shot places nothing.
+                                // Holes move once the count reaches the limit; below it the
+                                // shot places one more.
                                 if (blackHoles.Length >= allowedHoles)
                                 {
                                     foreach (GameObject gos in blackHoles)
                                     {
                                         StartCoroutine(BlackHoleMove(gos, sound, hit));
                                     }
+                                }
+                                else
+                                {
+                                    StartCoroutine(BlackHoleMove(null, sound, hit));
                                 }
                             }
                         }

@@ -59,8 +59,9 @@ public class TeleporterBehaviour : MonoBehaviour
             sound.PlayOneShot(transportSound, 1.0f);
 
 
-            // Unlocks the next build index; ButtonManager reads this key to enable level buttons.
-            PlayerPrefs.SetInt("SavedLevel", SceneManager.GetActiveScene().buildIndex + 1);
+            // Unlocks the next build index, never lowering what is saved; ButtonManager reads this
+            // key to enable level buttons.
+            PlayerPrefs.SetInt("SavedLevel", Mathf.Max(PlayerPrefs.GetInt("SavedLevel"), SceneManager.GetActiveScene().buildIndex + 1));
 
 
 

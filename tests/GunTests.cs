@@ -88,6 +88,12 @@ public class GunTests
         Assert.True(hole == null);
         Assert.Equal(new Vector3(0, 1, 19.5f), GameObject.FindGameObjectWithTag("BlackHole").transform.position);
         Assert.Equal(new[] { "removeGravity", "blackHole" }, Played(l.gun));
+        // With two holes allowed, a shot below the limit places a second one.
+        l.gun.canShootBhTwice = true;
+        Run(0.5f);
+        Tap("Fire2");
+        Run(0.6f);
+        Assert.Equal(2, GameObject.FindGameObjectsWithTag("BlackHole").Length);
     }
 
     [Fact]

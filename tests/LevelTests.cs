@@ -35,6 +35,11 @@ public class LevelTests
         Level01.Box("Pole", new Vector3(0.3f, 1, -3), new Vector3(0.4f, 4, 0.5f), false);
         Run(0.5f);
         Assert.InRange(l.rig.mainCamera.transform.position.z, -2.75f, -0.5f);
+        // A wall right behind the player: the camera stops 0.5 away, not inside the player.
+        l = new Level01();
+        Level01.Box("Wall", new Vector3(0, 1, -0.8f), new Vector3(4, 4, 0.2f), false);
+        Run(0.5f);
+        Assert.Equal(0.5f, l.cameraController.thisDistance);
     }
 
     [Fact]

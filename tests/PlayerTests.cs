@@ -83,6 +83,8 @@ public class PlayerTests
             l.teleporter.transform.position = new Vector3(0, 1, 3);
             teleporter.CinematicCamera = new GameObject("CinematicCamera");
             teleporter.CinematicCamera.SetActive(false);
+            // Replaying an earlier level keeps the progress already saved.
+            PlayerPrefs.SetInt("SavedLevel", skip ? 6 : 0);
             var hud = new GameObject("HUDCanvas");
             Input.SetAxis("Vertical", 1);
             Run(1);
@@ -90,7 +92,7 @@ public class PlayerTests
             Assert.InRange(taken.timeTaken, 0.1f, 1);
             Assert.Equal(taken.timeTaken.ToString("0.00"), l.timeText.text);
             Assert.Equal(4, taken.nextScene);
-            Assert.Equal(4, PlayerPrefs.GetInt("SavedLevel"));
+            Assert.Equal(skip ? 6 : 4, PlayerPrefs.GetInt("SavedLevel"));
             Assert.Equal(new[] { "transport" }, Played(teleporter));
             Assert.True(teleporter.CinematicCamera.activeSelf);
             Assert.False(l.rig.gameObject.activeSelf || hud.activeSelf || l.playerController.enabled);

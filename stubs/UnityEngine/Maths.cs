@@ -176,6 +176,8 @@ namespace UnityEngine
         public const float Rad2Deg = 180 / MathF.PI;
 
         public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
+        public static float Max(float a, float b) => MathF.Max(a, b);
+        public static int Max(int a, int b) => Math.Max(a, b);
         public static float Tan(float f) => MathF.Tan(f);
 
         public static float PingPong(float t, float length)

@@ -33,9 +33,15 @@ namespace UnityEngine
             Engine.Clone(original, position, rotation);
 
         /// <summary>
-        /// Takes effect at the end of the frame.
+        /// Takes effect at the end of the frame; null is passed over.
         /// </summary>
-        public static void Destroy(Object obj) => Engine.destroyQueue.Add(obj);
+        public static void Destroy(Object obj)
+        {
+            if (obj is not null)
+            {
+                Engine.destroyQueue.Add(obj);
+            }
+        }
 
         public static void DontDestroyOnLoad(Object target) => (target as GameObject ?? ((Component)target).gameObject).keep = true;
 
@@ -253,6 +259,7 @@ namespace UnityEngine
         public Vector3 up => rotation * Vector3.up;
         public Vector3 right => rotation * Vector3.right;
         public Vector3 forward => rotation * Vector3.forward;
+        public Vector3 TransformPoint(Vector3 p) => position + rotation * p;
 
         public Transform Find(string n) => children.FirstOrDefault(c => c.gameObject.name == n);
 
