@@ -113,9 +113,9 @@ public class CameraController : MonoBehaviour {
 		}
 
 		//mouse wheel
-		var CamSpeed = 0.01f;
+		var scrollDeadZone = 0.01f;
 		// Ignores scroll values within 0.01 of zero.
-		if (Input.GetAxis ("Mouse ScrollWheel") < -CamSpeed || Input.GetAxis ("Mouse ScrollWheel") > CamSpeed) 
+		if (Input.GetAxis ("Mouse ScrollWheel") < -scrollDeadZone || Input.GetAxis ("Mouse ScrollWheel") > scrollDeadZone) 
 		{
 			// Based on the current smoothed distance; scrolling forward zooms in. At 5 with scroll
 			// 0.1 and sensitivity 5 the target is 4.5. This also becomes the distance to ease back
@@ -128,12 +128,7 @@ public class CameraController : MonoBehaviour {
 	void UpdatePosition()
 	{
 		// Mouse Y drives pitch (Euler X), mouse X drives yaw (Euler Y).
-		var myPosX = myMouseY;
-		var myPosY = myMouseX;
-		var myPosz = 0.0f;
-
-		var myRotation = new Vector3(myPosX, myPosY, myPosz);
-		var myQuaternion = Quaternion.Euler(myRotation);
+		var myQuaternion = Quaternion.Euler(myMouseY, myMouseX, 0.0f);
 
 		// Pitch 0, yaw 0, distance 5 gives (0, 0, -5).
 		myPosition = myQuaternion * new Vector3(0, 0, -thisDistance);
@@ -154,14 +149,11 @@ public class CameraController : MonoBehaviour {
 
 	Vector3 CalculatePosition(float rotationX, float rotationY, float distance)
 	{
-		var myPosZ = -distance;
-		var myPoSZ = 0.0f;
-
-		var myRotation = new Vector3(0.0f, 0.0f, myPosZ);
+		var myOffset = new Vector3(0.0f, 0.0f, -distance);
 		
-		var myQuaternion = Quaternion.Euler(rotationX, rotationY, myPoSZ);
+		var myQuaternion = Quaternion.Euler(rotationX, rotationY, 0.0f);
 
-		return myQuaternion * myRotation;
+		return myQuaternion * myOffset;
 	}
 
 	/// <summary>
@@ -332,10 +324,7 @@ public class CameraController : MonoBehaviour {
 			//Get orgiional world positoin
 			var oldPos = transform.position;
 			//Calculate orgional rotation
-			var myPosX = myMouseY;
-			var myPosY = myMouseX;
-			var myRotation = new Vector3(myPosX, myPosY, 0.0f);
-			var myQuaternion = Quaternion.Euler(myRotation);
+			var myQuaternion = Quaternion.Euler(myMouseY, myMouseX, 0.0f);
 
 			//Calculate occlusion position end
 			var ocdPos = myQuaternion * new Vector3(0, 0, -myPreOccludedDistance);
