@@ -69,12 +69,6 @@ public class FireGun : MonoBehaviour {
         camRig = FindObjectOfType<AutoCam>();
         player = FindObjectOfType<PlayerController>();
 
-        Vector3[] _hitposition = new Vector3[]
-        {
-            Vector3.zero,
-            Vector3.zero
-        };
-
         currState = CrosshairState.NormalRay;
     }
 
@@ -129,7 +123,6 @@ public class FireGun : MonoBehaviour {
         if (Physics.Raycast(rayOrigin, camRig.mainCamera.transform.forward, out hit, shootDistance, ignoreLayer))
         {
             Vector3 target = hit.point;
-            float distance = hit.distance;
             RaycastHit hitPlayer;
             Physics.Raycast(player.transform.position, target - player.transform.position, out hitPlayer, 100);
             Debug.DrawRay(player.transform.position, target - player.transform.position, Color.red);
@@ -158,7 +151,7 @@ public class FireGun : MonoBehaviour {
                             StartCoroutine(ParticleHit(target, hit));
                             // The bullet is only visual; the gravity change comes from ParticleHit
                             // after its fixed delay.
-                            GameObject instance = Instantiate(bulletParticle) as GameObject;
+                            GameObject instance = Instantiate(bulletParticle);
                             instance.GetComponent<ParticleLine>().startPosition = player.transform.position;
                             instance.GetComponent<ParticleLine>().endPosition = target;
                         }
@@ -182,7 +175,7 @@ public class FireGun : MonoBehaviour {
                             StartCoroutine(ShotEffect());
 
                             StartCoroutine(ShootAntiGrav(target, hit));
-                            GameObject instance = Instantiate(bulletAntiParticle) as GameObject;
+                            GameObject instance = Instantiate(bulletAntiParticle);
                             instance.GetComponent<ParticleLine>().startPosition = player.transform.position;
                             instance.GetComponent<ParticleLine>().endPosition = target;
                         }
@@ -213,7 +206,7 @@ public class FireGun : MonoBehaviour {
 
                                 StartCoroutine(ShotEffect());
 
-                                GameObject instance = Instantiate(bulletAntiParticle) as GameObject;
+                                GameObject instance = Instantiate(bulletAntiParticle);
                                 instance.GetComponent<ParticleLine>().startPosition = player.transform.position;
                                 instance.GetComponent<ParticleLine>().endPosition = target;
 
@@ -231,9 +224,9 @@ public class FireGun : MonoBehaviour {
                                 // shot places one more.
                                 if (blackHoles.Length >= allowedHoles)
                                 {
-                                    foreach (GameObject gos in blackHoles)
+                                    foreach (GameObject hole in blackHoles)
                                     {
-                                        StartCoroutine(BlackHoleMove(gos, sound, hit));
+                                        StartCoroutine(BlackHoleMove(hole, sound, hit));
                                     }
                                 }
                                 else
@@ -278,7 +271,7 @@ public class FireGun : MonoBehaviour {
 
                 StartCoroutine(ShotEffect());
 
-                GameObject instance = Instantiate(bulletParticle) as GameObject;
+                GameObject instance = Instantiate(bulletParticle);
                 instance.GetComponent<ParticleLine>().startPosition = player.transform.position;
                 // With no hit point, the particle aims 100 units along the camera's forward from
                 // the player.
@@ -300,7 +293,7 @@ public class FireGun : MonoBehaviour {
 
                 StartCoroutine(ShotEffect());
 
-                GameObject instance = Instantiate(bulletAntiParticle) as GameObject;
+                GameObject instance = Instantiate(bulletAntiParticle);
                 instance.GetComponent<ParticleLine>().startPosition = player.transform.position;
                 instance.GetComponent<ParticleLine>().endPosition = player.transform.position + camRig.mainCamera.transform.forward * 100;
             }
