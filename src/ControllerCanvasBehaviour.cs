@@ -63,8 +63,7 @@ public class ControllerCanvasBehaviour : MonoBehaviour
         // Skips fading when no images are set.
         if(noOfImages != 0)
         {
-            Color temp = new Color(1.0f, 1.0f, 1.0f, 0.0f);
-            currentImage.CrossFadeColor(temp, 0.75f, true, true);
+            currentImage.CrossFadeColor(new Color(1.0f, 1.0f, 1.0f, 0.0f), 0.75f, true, true);
         }
         
     }
@@ -101,9 +100,8 @@ public class ControllerCanvasBehaviour : MonoBehaviour
         isDisplaying = true;
 
         currentImage.sprite = images[currentImg];
-        currentImage.color = new Color(1.0f, 1.0f, 1.0f, 1.0f);
-        Color temp = new Color(1.0f, 1.0f, 1.0f, 1.0f);
-        currentImage.CrossFadeColor(temp, 0.25f, true, true);
+        currentImage.color = Color.white;
+        currentImage.CrossFadeColor(Color.white, 0.25f, true, true);
 
     }
 }

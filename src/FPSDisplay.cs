@@ -40,7 +40,7 @@ public class FPSDisplay: MonoBehaviour
 			style.alignment = TextAnchor.UpperLeft;
 			// Font size is 4% of screen height, so 1080 pixels gives 43.
 			style.fontSize = h * 2 / 50;
-			style.normal.textColor = new Color(1.0f, 1.0f, 1.0f, 1.0f);
+			style.normal.textColor = Color.white;
 			float msec = deltaTime * 1000.0f;
 			float fps = 1.0f / deltaTime;
 			string text = string.Format("{0:0.0} ms ({1:0.} fps)", msec, fps);
