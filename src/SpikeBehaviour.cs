@@ -26,7 +26,7 @@ public class SpikeBehaviour : MonoBehaviour
 
    private void SetUpProperRotation()
    {
-       Quaternion correction = Quaternion.FromToRotation(new Vector3(0f,1f,0f),_myCurrentGravity);
+       Quaternion correction = Quaternion.FromToRotation(Vector3.up,_myCurrentGravity);
 
        transform.rotation = Quaternion.Slerp(transform.rotation,correction,1.0f);
    }
@@ -76,8 +76,6 @@ public class SpikeBehaviour : MonoBehaviour
        Vector3 position = transform.position;
 
         Debug.DrawRay(position,_myCurrentGravity*(3.0f),Color.red); //really weird way to work, but it is what it is.
-
-        Ray myRay = new Ray(position,transform.forward);
 
         if(Physics.Raycast(transform.position,transform.forward,out RaycastHit hit))
         {
