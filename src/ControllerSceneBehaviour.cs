@@ -17,21 +17,15 @@ public class ControllerSceneBehaviour : MonoBehaviour
     {
         _currentTimer = timer;
         //the screen is being filled with black
-        float wide = Screen.width;
-        float high = Screen.height;
-
         // Sizes the background to the screen in pixels.
-        BG.rectTransform.sizeDelta = new Vector2(wide, high);
+        BG.rectTransform.sizeDelta = new Vector2(Screen.width, Screen.height);
     }
 
     // Start is called before the first frame update
     void Start()
     {
         //this is just for double confirmation.
-        float wide = Screen.width;
-        float high = Screen.height;
-
-        BG.rectTransform.sizeDelta = new Vector2(wide, high);
+        BG.rectTransform.sizeDelta = new Vector2(Screen.width, Screen.height);
     }
 
     // Update is called once per frame
@@ -42,10 +36,7 @@ public class ControllerSceneBehaviour : MonoBehaviour
 
     void AdjustBackground()
     {
-        float wide = Screen.width;
-        float high = Screen.height;
-
-        BG.rectTransform.sizeDelta = new Vector2(wide, high);
+        BG.rectTransform.sizeDelta = new Vector2(Screen.width, Screen.height);
     }
     
     void UpdateScene()
