@@ -48,7 +48,7 @@ public class CollectionManager : MonoBehaviour
     void AssignCanisterAmount()
     {
         // Splits the level total evenly: 100 over 4 canisters gives 25 each.
-        float newAmt = amount / (float)canisters.Length;
+        float newAmt = amount / canisters.Length;
 
         foreach (GameObject g in canisters)
         {

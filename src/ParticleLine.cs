@@ -34,7 +34,7 @@ public class ParticleLine : MonoBehaviour
 
     void OnParticleCollision(GameObject other)
     {
-        int numCollisionEvents = pSystem.GetCollisionEvents(other, collisionEvents);
+        pSystem.GetCollisionEvents(other, collisionEvents);
         // Any particle collision removes the whole object.
         Destroy(gameObject);
     }
