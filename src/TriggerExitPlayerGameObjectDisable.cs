@@ -16,11 +16,11 @@ public class TriggerExitPlayerGameObjectDisable : MonoBehaviour
         {
             // Runs when the player leaves the trigger, so the target hides only after the player
             // walks out.
-            EnableGameObject();
+            DisableGameObject();
         }
     }
 
-    void EnableGameObject()
+    void DisableGameObject()
     {
         target.SetActive(false);
     }

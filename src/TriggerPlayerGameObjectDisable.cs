@@ -16,11 +16,11 @@ public class TriggerPlayerGameObjectDisable : MonoBehaviour
         // nothing.
         if (other.GetComponent<Collider>().CompareTag("Player"))
         {
-            EnableGameObject();
+            DisableGameObject();
         }
     }
 
-    void EnableGameObject()
+    void DisableGameObject()
     {
         target.SetActive(false);
     }

@@ -46,8 +46,8 @@ public class TriggerPlayerGameobject : MonoBehaviour
     {
         // This is a fraction of the trip and targetTime must be above zero: with targetTime 2 the
         // target is halfway at 1 s, and Lerp clamps it at the end from 2 s on.
-        float distCovered = (Time.time - startTime) / targetTime;
-        target.transform.localPosition = Vector3.Lerp(targetStartPosition, targetLocalPosition, distCovered);
+        float fractionOfJourney = (Time.time - startTime) / targetTime;
+        target.transform.localPosition = Vector3.Lerp(targetStartPosition, targetLocalPosition, fractionOfJourney);
     }
 
     private void Update()
