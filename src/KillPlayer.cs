@@ -16,7 +16,7 @@ public class KillPlayer : MonoBehaviour
 
     void OnTriggerEnter(Collider other)
     {
-        if (other.GetComponent<Collider>().CompareTag("Player"))
+        if (other.CompareTag("Player"))
         {
             Debug.Log("DIE");
             player.TakeDamage(100.0f);

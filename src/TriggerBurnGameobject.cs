@@ -18,7 +18,7 @@ public class TriggerBurnGameobject : MonoBehaviour
     }
     private void OnTriggerEnter(Collider other)
     {
-        if (other.GetComponent<Collider>().CompareTag("Player"))
+        if (other.CompareTag("Player"))
         {
             _rend.material.shader = dissolveShader;
         }

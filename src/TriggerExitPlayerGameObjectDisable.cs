@@ -12,7 +12,7 @@ public class TriggerExitPlayerGameObjectDisable : MonoBehaviour
     }
     private void OnTriggerExit(Collider other)
     {
-        if (other.GetComponent<Collider>().CompareTag("Player"))
+        if (other.CompareTag("Player"))
         {
             // Runs when the player leaves the trigger, so the target hides only after the player
             // walks out.

@@ -14,7 +14,7 @@ public class TriggerPlayerGameObjectDisable : MonoBehaviour
     {
         // Every player entry hides the target; entering while it is already hidden changes
         // nothing.
-        if (other.GetComponent<Collider>().CompareTag("Player"))
+        if (other.CompareTag("Player"))
         {
             DisableGameObject();
         }

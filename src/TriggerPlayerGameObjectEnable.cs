@@ -13,7 +13,7 @@ public class TriggerPlayerGameObjectEnable : MonoBehaviour
     private void OnTriggerEnter(Collider other)
     {
         // Every player entry shows the target; a target that is already active stays active.
-        if (other.GetComponent<Collider>().CompareTag("Player"))
+        if (other.CompareTag("Player"))
         {
             EnableGameObject();
         }

@@ -24,7 +24,7 @@ public class TriggerPlayerGameobject : MonoBehaviour
     }
     private void OnTriggerEnter(Collider other)
     {
-        if (other.GetComponent<Collider>().CompareTag("Player"))
+        if (other.CompareTag("Player"))
         {
             initiateScript = true;
             ActivateOnce();
