@@ -49,8 +49,7 @@ public class TeleporterBehaviour : MonoBehaviour
         // Triggers only when the current gravity direction equals this teleporter's plane.
         if (coll.CompareTag("Player") && _pm.gravityDirection == teleporterPlaneID)
         {
-            GameObject timer = GameObject.Find("TimeTextParent");
-            TimeTakenBehaviour ttb = timer.GetComponent<TimeTakenBehaviour>();
+            TimeTakenBehaviour ttb = GameObject.Find("TimeTextParent").GetComponent<TimeTakenBehaviour>();
             ttb.InputTime();
             ttb.InputScene(sceneID);
 
