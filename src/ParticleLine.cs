@@ -24,8 +24,7 @@ public class ParticleLine : MonoBehaviour
         // startLifetime must be above zero; the particle reaches endPosition at startLifetime and
         // is destroyed after twice that.
         float lerp = lifetime / startLifetime;
-        Vector3 pos = GetLinePosition(lerp);
-        transform.position = pos;
+        transform.position = GetLinePosition(lerp);
         if (lifetime > 2 * startLifetime)
         {
             Destroy(gameObject);
